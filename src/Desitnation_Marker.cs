@@ -515,7 +515,7 @@ public class Desitnation_Marker : MonoBehaviour
             if (col.gameObject.tag == "Final")
             {
 
-                description.text = "3/" + totalMarkers;
+                description.text = "4/" + totalMarkers;
 
                 StartCoroutine(delayed_levelComplete());
 
@@ -561,7 +561,7 @@ public class Desitnation_Marker : MonoBehaviour
 
             if (col.gameObject.tag == "Final")
             {
-                description.text = "3/" + totalMarkers;
+                description.text = "4/" + totalMarkers;
 
                 StartCoroutine(delayed_levelComplete());
 
@@ -628,7 +628,7 @@ public class Desitnation_Marker : MonoBehaviour
 
             if (col.gameObject.tag == "Final")
             {
-                description.text = "3/" + totalMarkers;
+                description.text = "6/" + totalMarkers;
 
                 StartCoroutine(delayed_levelComplete());
 
@@ -776,9 +776,9 @@ public class Desitnation_Marker : MonoBehaviour
         }
 
 
-        // True for every name except one containing both "drift" and "snowTrue". So checkpoints,
-        // the final spot and other non-hazard triggers are all hidden and counted.
-        if (!col.transform.name.Contains("drift") || !col.transform.name.Contains("snowTrue"))
+        // Leaves drift and snow zones out. Checkpoints, the final spot and other non-hazard
+        // triggers are all hidden and counted.
+        if (!col.transform.name.Contains("drift") && !col.transform.name.Contains("snowTrue"))
         {
             col.transform.gameObject.SetActive(false);
             // The final spot also increments this, so currentIndex can grow past totalMarkers.

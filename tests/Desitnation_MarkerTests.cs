@@ -99,6 +99,17 @@ public class Desitnation_MarkerTests
         Assert.True(scene.finalSpot.activeSelf);
     }
 
+    [Fact]
+    public void CheckpointPassed_LeavesDriftZonesOutOfTheChain()
+    {
+        Level_Scene scene = Play(1, 1, "cp1", "drift1", "cp2", "Final");
+
+        scene.Hit(0);
+        scene.Hit(1);
+        Assert.True(scene.triggers[1].activeSelf);
+        Assert.Same(scene.triggers[2].transform, scene.marker.arrowPointer.target);
+    }
+
     // Final spot reached
 
     [Fact]
@@ -128,6 +139,24 @@ public class Desitnation_MarkerTests
         Engine.Run(0.5f);
         Assert.Equal(text, scene.marker.description.text);
         Assert.Equal(complete, scene.gsh.levelComplete_Dailoug.activeSelf);
+    }
+
+    [Theory]
+    [InlineData(8, "4/4", 3)]
+    [InlineData(9, "4/4", 3)]
+    [InlineData(10, "6/6", 5)]
+    public void FinalSpotReached_CountsOnePastTheLastCheckpoint(int level, string text, int checkpoints)
+    {
+        string[] triggers = new string[checkpoints + 1];
+        for (int i = 0; i < checkpoints; i++)
+        {
+            triggers[i] = "cp" + (i + 1);
+        }
+        triggers[checkpoints] = "Final";
+        Level_Scene scene = Play(level, 1, triggers);
+
+        scene.Hit(checkpoints);
+        Assert.Equal(text, scene.marker.description.text);
     }
 
     // Hazard hit
