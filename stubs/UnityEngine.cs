@@ -240,7 +240,7 @@ namespace UnityEngine
             time = 0;
         }
 
-        public static void SendMessage(GameObject target, string methodName, object value = null)
+        internal static void SendMessage(GameObject target, string methodName, object value = null)
         {
             foreach (Component component in target.Components.ToList())
             {
