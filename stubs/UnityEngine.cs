@@ -229,7 +229,7 @@ namespace UnityEngine
         static readonly List<Routine> routines = new List<Routine>();
         static int frame;
 
-        public static float time { get; private set; }
+        static float time;
 
         // Starts a new scene: no objects, no coroutines, the clock at zero.
         public static void Clear()
@@ -240,7 +240,7 @@ namespace UnityEngine
             time = 0;
         }
 
-        internal static void SendMessage(GameObject target, string methodName, object value = null)
+        internal static void SendMessage(GameObject target, string methodName, object value)
         {
             foreach (Component component in target.Components.ToList())
             {
