@@ -207,10 +207,6 @@ public class Desitnation_Marker : MonoBehaviour
 
                     description.text = "1/" + totalMarkers;
 
-                    // Added at once in every mode. In mode 2 the timer gains 18 in total here (8
-                    // now, 10 after half a second) while the popup shows "+10".
-                    timeScript.TimerVal += 8;
-
                     StartCoroutine(delayed_UpdateTime(10));
 
                     StartCoroutine(delayed_ShowPlusTime(10));
@@ -258,10 +254,6 @@ public class Desitnation_Marker : MonoBehaviour
                 else if (col.transform.name.Contains("2"))
                 {
                     description.text = "2/" + totalMarkers;
-
-                    // Added at once in every mode. In mode 2 the total here is 42 (20 + 22) while
-                    // the popup shows "+22".
-                    timeScript.TimerVal += 20;
 
                     StartCoroutine(delayed_UpdateTime(22));
 

@@ -78,14 +78,20 @@ public class Desitnation_MarkerTests
         Assert.Equal("", scene.marker.plusTimeText.text);
     }
 
-    [Fact]
-    public void CheckpointPassed_GivesNoBonusTimeOutsideModeTwo()
+    [Theory]
+    [InlineData(1, 1, 0)]
+    [InlineData(2, 1, 0)]
+    [InlineData(3, 1, 0)]
+    [InlineData(2, 2, 16)]
+    [InlineData(3, 2, 38)]
+    public void CheckpointPassed_AddsTheShownBonusTimeOnlyInModeTwo(int level, int mode, int timer)
     {
-        Level_Scene scene = Play(1, 1, "cp1", "cp2", "Final");
+        Level_Scene scene = Play(level, mode, "cp1", "cp2", "Final");
 
         scene.Hit(0);
+        scene.Hit(1);
         Engine.Run(1);
-        Assert.Equal(0, scene.marker.timeScript.TimerVal);
+        Assert.Equal(timer, scene.marker.timeScript.TimerVal);
     }
 
     [Fact]
