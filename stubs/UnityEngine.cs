@@ -149,7 +149,7 @@ namespace UnityEngine
     {
         public void StartCoroutine(IEnumerator routine)
         {
-            Engine.StartCoroutine(routine);
+            Engine.Resume(routine);
         }
     }
 
@@ -228,7 +228,6 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<Routine> routines = new List<Routine>();
         static int frame;
-
         static float time;
 
         // Starts a new scene: no objects, no coroutines, the clock at zero.
@@ -271,12 +270,8 @@ namespace UnityEngine
             }
         }
 
-        internal static void StartCoroutine(IEnumerator body)
-        {
-            Resume(body);
-        }
-
-        static void Resume(IEnumerator body)
+        // Runs a coroutine to its next yield and schedules the rest.
+        internal static void Resume(IEnumerator body)
         {
             if (body.MoveNext())
             {
