@@ -117,7 +117,7 @@ public class Desitnation_Marker : MonoBehaviour
     private void Start()
     {
         // Aims at the child at currentIndex, which is 0 unless set in the Inspector.
-        arrowPointer.target = destinatinGuideParentCurrent.transform.GetChild(currentIndex).gameObject.transform;
+        arrowPointer.target = destinatinGuideParentCurrent.transform.GetChild(currentIndex);
 
         StartCoroutine(delayed_ShowLetsGo());
     }
@@ -772,7 +772,7 @@ public class Desitnation_Marker : MonoBehaviour
         // triggers are all hidden and counted.
         if (!col.transform.name.Contains("drift") && !col.transform.name.Contains("snowTrue"))
         {
-            col.transform.gameObject.SetActive(false);
+            col.gameObject.SetActive(false);
             // The final spot also increments this, so currentIndex can grow past totalMarkers.
             currentIndex++;
 
@@ -784,7 +784,7 @@ public class Desitnation_Marker : MonoBehaviour
                 // Assumes the later children start inactive, so only the current marker is
                 // visible.
                 destinatinGuideParentCurrent.transform.GetChild(currentIndex).gameObject.SetActive(true);
-                arrowPointer.target = destinatinGuideParentCurrent.transform.GetChild(currentIndex).gameObject.transform;
+                arrowPointer.target = destinatinGuideParentCurrent.transform.GetChild(currentIndex);
 
             }
             else if (currentIndex == totalMarkers)
